@@ -52,7 +52,8 @@ namespace TcCommunicationMonitorVSIX
             {
                 // Event frames use a different layout from command frames. Bit 0 of Data[0] is
                 // clear here, and bit 7 of Data[1] chooses between instance type and instance
-                // number. Both fields are 5-bit values taken from bits 1-6 and bits 2-6.
+                // number. The first field is taken from bits 1-6, or from bits 1-5 for an instance
+                // group, whose bit 6 belongs to the scheme; the second, 0-31, from bits 2-6.
                 if (((monitorPacket.Data[0] & 0x81) == 0x00) && ((monitorPacket.Data[1] & 0x80) == 0x00))
                 {
                     // Device, instance type
@@ -76,7 +77,7 @@ namespace TcCommunicationMonitorVSIX
                 else if (((monitorPacket.Data[0] & 0xC1) == 0xC0) && ((monitorPacket.Data[1] & 0x80) == 0x00))
                 {
                     // Instance group, instance type
-                    return string.Format("iG{0}, iT{1}", (monitorPacket.Data[0] & 0x7E) >> 1, (monitorPacket.Data[1] & 0x7C) >> 2);
+                    return string.Format("iG{0}, iT{1}", (monitorPacket.Data[0] & 0x3E) >> 1, (monitorPacket.Data[1] & 0x7C) >> 2);
                 }
                 else if ((monitorPacket.Data[0] == 0xFE) && ((monitorPacket.Data[1] & 0xE0) == 0xE0))
                 {

@@ -96,6 +96,13 @@ namespace TcCommunicationMonitorVSIX.Tests
         }
 
         [Fact]
+        public void EventInstanceGroupsRunFrom0To31()
+        {
+            Assert.Equal("iG0, iT0", Decode(Packet(0x03, 0, 0xC0, 0x00, 0x05)).Address);
+            Assert.Equal("iG31, iT0", Decode(Packet(0x03, 0, 0xFE, 0x00, 0x05)).Address);
+        }
+
+        [Fact]
         public void RefusesMalformedPackets()
         {
             Assert.Throws<ArgumentException>(() => new TcDALIMonitorPacket(new Byte[16]));
