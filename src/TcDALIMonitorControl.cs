@@ -80,11 +80,9 @@ namespace TcCommunicationMonitorVSIX
             catch (SocketException)
             {
             }
-            catch (ObjectDisposedException)
-            {
-            }
             catch (InvalidOperationException)
             {
+                // Also an ObjectDisposedException: the control or its client was disposed.
             }
         }
 
