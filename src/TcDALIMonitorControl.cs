@@ -54,8 +54,8 @@ namespace TcCommunicationMonitorVSIX
         // ******************************************************************************
         /// <summary>
         /// Receives datagrams until the control is disposed. Each is parsed here, and a datagram
-        /// that the parser refuses is skipped; each packet is handed to the UI thread in arrival
-        /// order.
+        /// shorter than the Length it states, which the parser would read past, or one that the
+        /// parser refuses is skipped; each packet is handed to the UI thread in arrival order.
         /// </summary>
         private void Receive()
         {
@@ -67,7 +67,10 @@ namespace TcCommunicationMonitorVSIX
                     TcDALIMonitorPacket packet;
                     try
                     {
-                        packet = new TcDALIMonitorPacket(udpClient.Receive(ref sender));
+                        Byte[] datagram = udpClient.Receive(ref sender);
+                        if ((datagram.Length >= 4) && (BitConverter.ToUInt32(datagram, 0) > datagram.Length))
+                            continue;
+                        packet = new TcDALIMonitorPacket(datagram);
                     }
                     catch (ArgumentException)
                     {

@@ -35,8 +35,12 @@ namespace TcCommunicationMonitorVSIX.Tests
                 WaitForRows(rows, 1);
                 Assert.Equal(new[] { "1000", "DALI 16 Bit", "7", "Bcast", "ENABLE DEVICE TYPE 8", "R|W", "", "P1" }, Texts(rows.Items[0]));
 
-                // A refused datagram adds no row, and the device type enabled above still applies.
+                // A refused datagram and one shorter than its stated Length add no row, and the
+                // device type enabled above still applies.
                 Send(controller, new Byte[16]);
+                Byte[] shortened = PacketTests.Packet(0x00, 9, 0x01, 0xE0, 0x05);
+                Array.Resize(ref shortened, 22);
+                Send(controller, shortened);
                 Send(controller, PacketTests.Packet(0x00, 8, 0x01, 0xE0, 0x00));
                 WaitForRows(rows, 2);
                 Assert.Equal("SET TEMPORARY x-COORDINATE", rows.Items[1].SubItems[4].Text);
