@@ -265,7 +265,7 @@ namespace TcCommunicationMonitorVSIX
                     case (byte)32:
                         return ("RESET");
                     case (byte)33:
-                        return (String.Format("STORE ACTUAL LEVEL IN DTR0 {0} ({1})", monitorPacket.Data[1], TcDALIHelper.ToLightLevelPercent(monitorPacket.Data[1])));
+                        return ("STORE ACTUAL LEVEL IN DTR0");
                     case (byte)34:
                         return ("SAVE PERSISTENT VARIABLES");
                     case (byte)35:

@@ -128,9 +128,9 @@ namespace TcCommunicationMonitorVSIX
                     || ((monitorPacket.Data[0] & 0xC1) == 0x80) && ((monitorPacket.Data[1] & 0x80) == 0x80)
                     || ((monitorPacket.Data[0] & 0xC1) == 0xC0) && ((monitorPacket.Data[1] & 0x80) == 0x00))
                 {
-                    // The notification value is 9 bits: bit 0 of Data[1] above the 8 bits of
+                    // The notification value is 10 bits: bits 1-0 of Data[1] above the 8 bits of
                     // Data[2]. For example, Data[1]=0x01 and Data[2]=0x2C give 300 (0x12C).
-                    return string.Format("Input Notification {0} (0x{1:X3})", ((monitorPacket.Data[1] & 0x01) << 8) | monitorPacket.Data[2], ((monitorPacket.Data[1] & 0x01) << 8) | monitorPacket.Data[2]);
+                    return string.Format("Input Notification {0} (0x{1:X3})", ((monitorPacket.Data[1] & 0x03) << 8) | monitorPacket.Data[2], ((monitorPacket.Data[1] & 0x03) << 8) | monitorPacket.Data[2]);
                 }
                 else if ((monitorPacket.Data[0] == 0xFE) && ((monitorPacket.Data[1] & 0xE0) == 0xE0))
                 {

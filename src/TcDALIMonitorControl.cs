@@ -54,8 +54,8 @@ namespace TcCommunicationMonitorVSIX
         // ******************************************************************************
         /// <summary>
         /// Receives datagrams until the control is disposed. Each is parsed here, and a datagram
-        /// shorter than the Length it states, which the parser would read past, or one that the
-        /// parser refuses is skipped; each packet is handed to the UI thread in arrival order.
+        /// shorter than the Length it states, or one that the parser refuses, is skipped; each
+        /// packet is handed to the UI thread in arrival order.
         /// </summary>
         private void Receive()
         {

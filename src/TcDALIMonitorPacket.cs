@@ -50,8 +50,10 @@ namespace TcCommunicationMonitorVSIX
                 throw new ArgumentException("Length");
 
             // Length is the value stated in the header, not the array size. The cases below read
-            // up to Length bytes, so the array must be at least that long.
+            // up to Length bytes, so an array shorter than that is refused.
             Length = BitConverter.ToUInt32(dataStream, 0);
+            if (dataStream.Length < Length)
+                throw new ArgumentException("Length");
 
             FrameType = dataStream[4];
             if (FrameType > 0x03)

@@ -93,6 +93,7 @@ namespace TcCommunicationMonitorVSIX.Tests
             Assert.Equal(string.Empty, notification.MessageHandle);
             Assert.Equal("A1, iT0", notification.Address);
             Assert.Equal("Input Notification 300 (0x12C)", notification.Command);
+            Assert.Equal("Input Notification 556 (0x22C)", Decode(Packet(0x03, 0, 0x02, 0x02, 0x2C)).Command);
         }
 
         [Fact]
