@@ -53,9 +53,9 @@ namespace TcCommunicationMonitorVSIX
 
         // ******************************************************************************
         /// <summary>
-        /// Receives datagrams until the control is disposed. Each is parsed here, and a datagram
-        /// shorter than the Length it states, or one that the parser refuses, is skipped; each
-        /// packet is handed to the UI thread in arrival order.
+        /// Receives datagrams until the control is disposed. Each is parsed here, and one that the
+        /// parser refuses, such as one shorter than the Length it states, is skipped; each packet
+        /// is handed to the UI thread in arrival order.
         /// </summary>
         private void Receive()
         {
@@ -67,10 +67,7 @@ namespace TcCommunicationMonitorVSIX
                     TcDALIMonitorPacket packet;
                     try
                     {
-                        Byte[] datagram = udpClient.Receive(ref sender);
-                        if ((datagram.Length >= 4) && (BitConverter.ToUInt32(datagram, 0) > datagram.Length))
-                            continue;
-                        packet = new TcDALIMonitorPacket(datagram);
+                        packet = new TcDALIMonitorPacket(udpClient.Receive(ref sender));
                     }
                     catch (ArgumentException)
                     {
