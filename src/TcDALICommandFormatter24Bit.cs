@@ -491,15 +491,15 @@ namespace TcCommunicationMonitorVSIX
             // they reach these exact comparisons.
             if (monitorPacket.Data[1] == 0xFD)
             {
-                return string.Format(", Ft iBcast");
+                return ", Ft iBcast";
             }
             if (monitorPacket.Data[1] == 0xFF)
             {
-                return string.Format(", iBcast");
+                return ", iBcast";
             }
             if (monitorPacket.Data[1] == 0xFC)
             {
-                return string.Format(", Ft Dev Lev");
+                return ", Ft Dev Lev";
             }
             // Device-level frames add no suffix. Command depends on this same 0xFE value.
             if (monitorPacket.Data[1] == 0xFE)

@@ -43,7 +43,7 @@ namespace TcCommunicationMonitorVSIX
             else if (level == 0xFF)
             {
                 // 0xFF is not a level; it is shown as MASK.
-                str = string.Format("MASK");
+                str = "MASK";
             }
 
             return str;
