@@ -196,11 +196,10 @@ namespace TcCommunicationMonitorVSIX
                         enableDeviceType = -1;
                         return (String.Format("WRITE MEMORY LOCATION - NO REPLY (DTR1, DTR0) {0} (0x{1:X2})", monitorPacket.Data[1], monitorPacket.Data[1]));
                 }
-                // The Data[1] >= 0 test is always true for a byte. The real rule is that standard
-                // opcodes 0..223 and 255 drop any pending device type. Opcodes 224..254 keep it so
-                // the switch below can choose the 6 or 8 meaning, and each of those cases clears
-                // it itself.
-                if (((monitorPacket.Data[1] >= 0) && (monitorPacket.Data[1] <= 223)) || (monitorPacket.Data[1] == 255))
+                // Standard opcodes 0..223 and 255 drop any pending device type. Opcodes 224..254
+                // keep it so the switch below can choose the 6 or 8 meaning, and each of those
+                // cases clears it itself.
+                if ((monitorPacket.Data[1] <= 223) || (monitorPacket.Data[1] == 255))
                 {
                     enableDeviceType = -1;
                 }
